@@ -48,6 +48,7 @@ namespace STGandDragons.Script
         {
             // The ad handler only raises a flag; Update does the actual granting.
             Maio.OnFinishedAd += OnFinishedAd;
+            Maio.OnFailed += OnFailed;
 
             Maio.Start(MaioMediaId);
             _error = false;
