@@ -223,6 +223,7 @@ namespace Tests
             }
             Assert.InRange(Time.time - warned, 4.9f, 5.3f);
             Enemy boss = Find("Boss (Clone)").GetComponent<Enemy>();
+            EngineHost.Step();
             Assert.Equal(250, Get<Slider>("BossHitPointBer").maxValue);
             Assert.Contains("Show", Get<Animator>("BossHitPointBer").triggersSet);
 
