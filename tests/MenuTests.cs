@@ -189,7 +189,7 @@ namespace Tests
             PlayerPrefs.SetInt("TicketCount", 4);
             Run("click ScoreItemButton");
             Assert.Equal("チケットが足りません", Label("Dialog"));
-            Assert.Contains("ShowDialog", Get<Animator>("Dialog").triggersSet);
+            Assert.Contains("ShowDialog", EngineHost.TriggersSet(Get<Animator>("Dialog")));
             Assert.True(Sound(se => se.cancel).isPlaying);
             Assert.Equal(4, PlayerPrefs.GetInt("TicketCount"));
         }

@@ -180,7 +180,7 @@ namespace Tests
             Assert.True(item == null);
             Assert.Equal("795", Label("Score"));
             Assert.True(Se.coin.isPlaying);
-            Assert.Contains("GetItem", Get<Animator>("Score").triggersSet);
+            Assert.Contains("GetItem", EngineHost.TriggersSet(Get<Animator>("Score")));
         }
 
         [Fact]
@@ -214,7 +214,7 @@ namespace Tests
             while (Find("Boss (Clone)") == null)
             {
                 Run("wait 0.1", "click Continue", "down");
-                if (warned < 0 && Get<Animator>("Warning").triggersSet.Contains("Show"))
+                if (warned < 0 && EngineHost.TriggersSet(Get<Animator>("Warning")).Contains("Show"))
                 {
                     warned = Time.time;
                     Assert.True(Get<AudioSource>("Warning").isPlaying);
@@ -225,7 +225,7 @@ namespace Tests
             Enemy boss = Find("Boss (Clone)").GetComponent<Enemy>();
             EngineHost.Step();
             Assert.Equal(250, Get<Slider>("BossHitPointBer").maxValue);
-            Assert.Contains("Show", Get<Animator>("BossHitPointBer").triggersSet);
+            Assert.Contains("Show", EngineHost.TriggersSet(Get<Animator>("BossHitPointBer")));
 
             while (Find("ClearPanel") == null)
             {

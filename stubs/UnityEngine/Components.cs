@@ -40,12 +40,11 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        /// <summary>Not Unity's: the triggers set so far, for the host to read.</summary>
-        public List<string> triggersSet { get; } = new List<string>();
+        internal readonly List<string> _triggersSet = new List<string>();
 
         public void SetTrigger(string name)
         {
-            triggersSet.Add(name);
+            _triggersSet.Add(name);
         }
     }
 
@@ -125,11 +124,6 @@ namespace UnityEngine
         {
             _ignored[layer1, layer2] = ignore;
             _ignored[layer2, layer1] = ignore;
-        }
-
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-        {
-            return _ignored[layer1, layer2];
         }
     }
 

@@ -97,6 +97,12 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>The triggers set on the animator so far.</summary>
+        public static IReadOnlyList<string> TriggersSet(Animator animator)
+        {
+            return animator._triggersSet;
+        }
+
         /// <summary>Draws the graphic and tells how many vertices it made.</summary>
         public static int Draw(Graphic graphic)
         {
@@ -518,7 +524,7 @@ namespace UnityEngine
             coroutine._resumeAt = current is WaitForSeconds wait ? Time.time + wait._seconds : 0;
         }
 
-        /// <summary>After the Updates; a coroutine stops with its owner's object.</summary>
+        /// <summary>After the Updates; a coroutine stops when its owner is destroyed, inactive or disabled.</summary>
         private static void RunCoroutines()
         {
             int count = _coroutines.Count;
@@ -529,7 +535,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (coroutine._owner._destroyed || !coroutine._owner.gameObject.activeInHierarchy)
+                if (!IsLive(coroutine._owner))
                 {
                     coroutine._done = true;
                 }

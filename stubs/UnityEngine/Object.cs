@@ -98,10 +98,6 @@ namespace UnityEngine
 
         internal bool _keep;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, false)
         {
         }

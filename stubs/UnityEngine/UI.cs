@@ -58,7 +58,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => _calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => _calls.Remove(call);
         public void Invoke(T0 arg0) => InvokeEach(call => ((UnityAction<T0>)call)(arg0));
     }
 }
