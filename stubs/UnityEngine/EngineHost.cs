@@ -115,7 +115,7 @@ namespace UnityEngine
             get { return _objects.Where(go => !go._destroyed && go.activeInHierarchy).ToList(); }
         }
 
-        /// <summary>Destroys every object, kept ones too, and forgets the scene, timers and finger.</summary>
+        /// <summary>Destroys every object, kept ones too, and forgets the scene, coroutines, contacts and finger.</summary>
         public static void Reset()
         {
             foreach (GameObject go in _objects.ToArray())
