@@ -237,22 +237,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void MakePrefab(GameObject root)
-        {
-            foreach (GameObject go in root.transform.Tree())
-            {
-                go._prefab = true;
-                _objects.Remove(go);
-                foreach (Component component in go._components)
-                {
-                    _behaviours.Remove(component as MonoBehaviour);
-                    _bodies.Remove(component as Rigidbody2D);
-                    _colliders.Remove(component as CircleCollider2D);
-                    _renderers.Remove(component as Renderer);
-                }
-            }
-        }
-
         internal static void Awake(Component component)
         {
             if (component is MonoBehaviour behaviour && !behaviour._awoken)

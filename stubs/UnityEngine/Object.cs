@@ -319,14 +319,7 @@ namespace UnityEngine
         {
             _parent?._children.Remove(this);
             _parent = parent;
-            if (parent != null)
-            {
-                parent._children.Add(this);
-                if (parent.gameObject._prefab && !gameObject._prefab)
-                {
-                    EngineHost.MakePrefab(gameObject);
-                }
-            }
+            parent?._children.Add(this);
         }
 
         public void Translate(float x, float y, float z)
