@@ -122,10 +122,13 @@ namespace Example
             return go.name + " #" + index;
         }
 
-        /// <summary>The scene, then what each active object shows; copies that show the same are counted.</summary>
+        /// <summary>
+        /// The scene, then what each active object shows, then what was heard and animated since the
+        /// last show; entries that read the same are counted.
+        /// </summary>
         private static string Show()
         {
-            var counts = new Dictionary<string, int>();
+            var entries = new List<string>();
             foreach (GameObject go in EngineHost.Objects)
             {
                 var parts = new List<string>();
@@ -144,14 +147,45 @@ namespace Example
                 if (slider != null) parts.Add(string.Format(CultureInfo.InvariantCulture, "slider {0:0.##}/{1:0.##}", slider.value, slider.maxValue));
                 if (image != null && image.sprite != null) parts.Add("sprite " + image.sprite.name);
                 if (spriteRenderer != null && spriteRenderer.sprite != null) parts.Add("sprite " + spriteRenderer.sprite.name);
+                if (spriteRenderer != null) parts.Add("at " + Coordinate(go.transform.position.x) + "," + Coordinate(go.transform.position.y));
                 if (button != null) parts.Add(button.interactable ? "button on" : "button off");
                 if (parts.Count > 0)
                 {
-                    string entry = go.name + ": " + string.Join("  ", parts);
-                    counts[entry] = counts.TryGetValue(entry, out int count) ? count + 1 : 1;
+                    entries.Add(go.name + ": " + string.Join("  ", parts));
                 }
             }
-            return "scene: " + SceneManager.GetActiveScene().name + string.Concat(counts.Select(pair => "\n" + pair.Key + (pair.Value > 1 ? "  x" + pair.Value : "")));
+
+            var heard = new List<string>();
+            var animated = new List<string>();
+            foreach ((Component source, object detail) in EngineHost.TakePlayed())
+            {
+                if (source is AudioSource sound)
+                {
+                    int place = Array.IndexOf(sound.GetComponentsInChildren<AudioSource>(), sound) + 1;
+                    heard.Add(string.Format(CultureInfo.InvariantCulture, "{0}#{1} pitch {2:0.##}", sound.name, place, detail));
+                }
+                else
+                {
+                    animated.Add(source.name + ": " + (detail ?? "effect"));
+                }
+            }
+            string shown = "scene: " + SceneManager.GetActiveScene().name + string.Concat(Counted(entries).Select(entry => "\n" + entry));
+            if (heard.Count > 0) shown += "\nheard: " + string.Join(", ", Counted(heard));
+            if (animated.Count > 0) shown += "\nanimated: " + string.Join(", ", Counted(animated));
+            return shown;
+        }
+
+        /// <summary>Two decimals at most; a tiny negative reads 0, not -0.</summary>
+        private static string Coordinate(float value)
+        {
+            float rounded = (float)Math.Round(value, 2);
+            return (rounded == 0 ? 0 : rounded).ToString("0.##", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Each entry once, first seen first, with "xN" where it came N times.</summary>
+        private static IEnumerable<string> Counted(List<string> entries)
+        {
+            return entries.GroupBy(entry => entry).Select(group => group.Key + (group.Count() > 1 ? "  x" + group.Count() : ""));
         }
 
         private static string Prefs()

@@ -60,7 +60,9 @@ namespace Example
             GameOverAndClear();
             PauseMenu();
 
-            Add<BackgroundScroll>(Obj("Background"), "_scrollSpeed", 0.5f, "_imageSize", 5f);
+            GameObject background = Obj("Background");
+            background.AddComponent<SpriteRenderer>().sprite = new Sprite("Background");
+            Add<BackgroundScroll>(background, "_scrollSpeed", 0.5f, "_imageSize", 5f);
             Obj("Debag_GibScore").AddComponent<Debag_GibScore>();
             Obj("TouchArea").AddComponent<EmptyImage>();
             Done();

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not Unity's code): sound, animation, particles, sprites, 2D physics
 // and materials. Most of them only keep state; EngineHost moves rigidbodies, reports trigger contacts
-// and tells renderers that leave the view.
+// and tells renderers that leave the view. Sounds, triggers and particles played are listed for the
+// host (EngineHost.TakePlayed).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -30,6 +31,7 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
+            EngineHost._played.Add((this, pitch));
         }
 
         public void Stop()
@@ -45,6 +47,7 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             _triggersSet.Add(name);
+            EngineHost._played.Add((this, name));
         }
     }
 
@@ -55,6 +58,7 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
+            EngineHost._played.Add((this, null));
         }
     }
 

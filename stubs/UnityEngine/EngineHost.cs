@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine, and NOT part of Unity's API: EngineHost holds the calls only a host
 // makes (register a scene builder, step frames, move the finger, mark prefabs, declare shaders, click
-// a button, draw a graphic, list the live objects, start over) and the frame loop that runs the
+// a button, draw a graphic, list the live objects, take what was played, start over) and the frame loop that runs the
 // scripts by Unity's rules.
 using System;
 using System.Collections;
@@ -44,6 +44,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private static readonly List<GameObject> _doomed = new List<GameObject>();
         private static HashSet<long> _contacts = new HashSet<long>();
+        internal static readonly List<(Component source, object detail)> _played = new List<(Component, object)>();
 
         private static string _nextScene;
         internal static string _activeScene = "";
@@ -103,6 +104,17 @@ namespace UnityEngine
             return animator._triggersSet;
         }
 
+        /// <summary>
+        /// What was played since the last call, first played first: an AudioSource with its pitch, an
+        /// Animator with the trigger set, a ParticleSystem with null.
+        /// </summary>
+        public static List<(Component source, object detail)> TakePlayed()
+        {
+            var played = _played.ToList();
+            _played.Clear();
+            return played;
+        }
+
         /// <summary>Draws the graphic and tells how many vertices it made.</summary>
         public static int Draw(Graphic graphic)
         {
@@ -115,7 +127,7 @@ namespace UnityEngine
             get { return _objects.Where(go => !go._destroyed && go.activeInHierarchy).ToList(); }
         }
 
-        /// <summary>Destroys every object, kept ones too, and forgets the scene, coroutines, contacts and finger.</summary>
+        /// <summary>Destroys every object, kept ones too, and forgets the scene, coroutines, contacts, finger and what was played.</summary>
         public static void Reset()
         {
             foreach (GameObject go in _objects.ToArray())
@@ -132,6 +144,7 @@ namespace UnityEngine
             _unstarted.Clear();
             _coroutines.Clear();
             _contacts.Clear();
+            _played.Clear();
             Time.timeScale = 1;
             Input._held = Input._down = Input._up = false;
             Input._delta = Vector2.zero;
