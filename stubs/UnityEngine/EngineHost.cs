@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine, and NOT part of Unity's API: EngineHost holds the calls only a host
 // makes (register a scene builder, step frames, move the finger, mark prefabs, declare shaders, click
-// a button, draw a graphic, list the live objects, take what was played, start over) and the frame loop that runs the
-// scripts by Unity's rules.
+// a button, draw a graphic, list the live objects, take what was played, start over) and the frame
+// loop that runs the scripts by Unity's rules.
 using System;
 using System.Collections;
 using System.Collections.Generic;
