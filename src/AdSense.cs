@@ -66,6 +66,12 @@ namespace STGandDragons.Script
 
         }
 
+        private void OnDestroy()
+        {
+            Maio.OnFinishedAd -= OnFinishedAd;
+            Maio.OnFailed -= OnFailed;
+        }
+
         /// <summary>
         /// At most one grant of each kind per frame; each flag is cleared right after its grant.
         /// </summary>

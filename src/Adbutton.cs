@@ -29,8 +29,8 @@ namespace STGandDragons.Script
         private void Awake()
         {
             // With no saved time, the default lies well in the past, so a first run starts with no
-            // wait.
-            _loadtime = PlayerPrefs.GetString("AdShowTimeData", "10/20/2017 00:00:00");
+            // wait. It is written ISO-style, which DateTime.Parse reads the same in every culture.
+            _loadtime = PlayerPrefs.GetString("AdShowTimeData", "2017-10-20T00:00:00");
             _adShowTimeData = DateTime.Parse(_loadtime);
 
             //10分間クールタイム

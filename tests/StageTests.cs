@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using STGandDragons.Script;
 using STGandDragons.Script.Common.CommonSEController;
@@ -251,6 +252,16 @@ namespace Tests
             Assert.Contains("Analytics event GameClear: Clear=True", log);
             Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
             Assert.Equal(score, PlayerPrefs.GetFloat("PointItemCount"));
+
+            // A boss that leaves the view unbeaten clears nothing.
+            Run("scene Stage1Scene");
+            Spawn(4, 0, 1);
+            Run("wait 0.1");
+            Find("Boss (Clone)").transform.position = new Vector3(0, 10, 0);
+            Run("wait 1");
+            Assert.Null(Find("Boss (Clone)"));
+            Assert.Null(Find("ClearPanel"));
+            Assert.True(Get<Button>("MainGameMenuButton").interactable);
         }
 
         [Fact]
@@ -321,8 +332,13 @@ namespace Tests
         [Fact]
         public void J8_AdButtonGrantsTicketsAndCoolsDown()
         {
+            // A first run, with no saved time, on a device that writes dates day-first.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
             Run("scene Stage1Scene");
             string log = Logged(GameOverNow);
+            CultureInfo.CurrentCulture = culture;
+            Assert.DoesNotContain("Exception", log);
             Assert.Contains("動画の取得に失敗しました", log);
             Assert.True(Get<Button>("AdButton").interactable);
 

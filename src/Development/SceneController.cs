@@ -53,8 +53,9 @@ namespace STGandDragons.Script.Development
         private CharactersData.CharacterId characterId;
 
         /// <summary>
-        /// The setter also saves the choice and reloads that character's level and EXP. The id must
-        /// index into the saved arrays, or the lookup throws.
+        /// The setter also saves the choice and reloads that character's level and EXP; the level is
+        /// raised even when unchanged, so the label names the new character. The id must index into
+        /// the saved arrays, or the lookup throws.
         /// </summary>
         private CharactersData.CharacterId CharacterId
         {
@@ -64,7 +65,7 @@ namespace STGandDragons.Script.Development
                 characterId = value;
 
                 PlayerPrefs.SetInt("CharacterType", (int)value);
-                level.Value = PlayerPrefsX.GetIntArray("CharacterLevel")[(int)value];
+                level.SetValueAndForceNotify(PlayerPrefsX.GetIntArray("CharacterLevel")[(int)value]);
                 exp.Value = PlayerPrefsX.GetFloatArray("CharacterEXP")[(int)value];
             }
         }
@@ -190,7 +191,7 @@ namespace STGandDragons.Script.Development
 
             level
                 .TakeUntilDestroy(this)
-                .DistinctUntilChanged()
+                .DistinctUntilChanged(level => (characterId, level))
                 .Subscribe(level =>
                 {
                     levelText.text = string.Format("{0}: Lv.{1}{2}", characterId.ToString(), level, IsMaxLevel ? "(MAX)" : string.Empty);

@@ -26,6 +26,7 @@ namespace UniRx
         public static IObservable<T> Where<T>(this IObservable<T> source, Func<T, bool> predicate) => Rx.Where(source, predicate);
         public static IObservable<T> Take<T>(this IObservable<T> source, int count) => Rx.Take(source, count);
         public static IObservable<T> DistinctUntilChanged<T>(this IObservable<T> source) => Rx.DistinctUntilChanged(source);
+        public static IObservable<T> DistinctUntilChanged<T, TKey>(this IObservable<T> source, Func<T, TKey> keySelector) => Rx.DistinctUntilChanged(source, keySelector);
         public static IObservable<T> AsObservable<T>(this IObservable<T> source) => Rx.AsObservable(source);
 
         /// <summary>Completes when the target's object is destroyed.</summary>
@@ -124,6 +125,12 @@ namespace UniRx
                     _subject.OnNext(value);
                 }
             }
+        }
+
+        /// <summary>Raises the value even when it equals the current one.</summary>
+        public void SetValueAndForceNotify(T value)
+        {
+            _subject.OnNext(value);
         }
 
         public IDisposable Subscribe(IObserver<T> observer)

@@ -31,11 +31,15 @@ namespace STGandDragons.Script.MainGame.EnemysSprite
         }
 
         /// <summary>
-        /// Runs whenever this object is destroyed for any reason, including leaving the screen, and
-        /// always calls GameClear.
+        /// Runs whenever this object is destroyed, but calls GameClear only for a defeated boss, not
+        /// for one that left the screen or went with its scene.
         /// </summary>
         private void OnDestroy()
         {
+            if (_enemy.HitPoint > 0)
+            {
+                return;
+            }
             _gameOver.GameClear();
             if(null != SEController.Instance.bossDestroyed)
             {

@@ -35,6 +35,7 @@ namespace STGandDragons.Script.Training.Home
 
         private void OnDestroy ()
         {
+            SceneManager.sceneLoaded -= OnSceneLoaded;
             if (this == instance)
             {
                 // Clears the cache so a later scene can provide a new player.

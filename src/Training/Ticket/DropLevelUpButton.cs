@@ -82,7 +82,7 @@ namespace STGandDragons.Script.Training.Ticket
             _itemDropLevel = PlayerPrefs.GetInt ("ItemDropLevel");
 
             // Price by current level: 0→10, 1→25, 2→40, 3→60, 4→100 tickets. At 5 or above the
-            // last price is kept, but the button is disabled.
+            // last price, 100, is shown, but the button is disabled.
             if (_itemDropLevel == 0)
             {
                 _price = 10;
@@ -99,7 +99,7 @@ namespace STGandDragons.Script.Training.Ticket
             {
                 _price = 60;
             }
-            if (_itemDropLevel == 4)
+            if (_itemDropLevel >= 4)
             {
                 _price = 100;
             }

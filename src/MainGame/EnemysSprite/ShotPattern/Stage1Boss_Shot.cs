@@ -58,7 +58,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
 
         /// <summary>
         /// Three aimed five-way bursts a second apart, then a 2-second pause. It only leaves once
-        /// HP falls below 200 at the end of a cycle.
+        /// HP is 200 or less at the end of a cycle.
         /// </summary>
         IEnumerator<YieldInstruction> wave1()
         {
@@ -71,9 +71,8 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     yield return new WaitForSeconds(1f);
                 }
                 yield return new WaitForSeconds(2f);
-                // Exact 200 keeps wave1 looping, but the outer check above treats 200 as wave2's
-                // range.
-                if (enemy.HitPoint < 200)
+                // Exact 200 ends wave1, as the outer check above treats 200 as wave2's range.
+                if (enemy.HitPoint <= 200)
                 {
                     yield break;
                 }
@@ -92,7 +91,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                 yield return new WaitForSeconds(1f);
                 // 20*sin(1) is about 16.8, a slower nine-way spread with a quarter-π step.
                 _enemyBulletFactory.N_Way(9, 20 * Mathf.Sin(1), Mathf.PI / 2f / 2f, 7, transform.position);
-                if (enemy.HitPoint < 100)
+                if (enemy.HitPoint <= 100)
                 {
                     yield break;
                 }
@@ -114,7 +113,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     yield return new WaitForSeconds(0.5f);
                 }
                 yield return new WaitForSeconds(1f);
-                if (enemy.HitPoint < 80)
+                if (enemy.HitPoint <= 80)
                 {
                     yield break;
                 }

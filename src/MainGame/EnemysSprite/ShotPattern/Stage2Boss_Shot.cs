@@ -67,7 +67,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     yield return new WaitForSeconds(0.5f);
                 }
                 yield return new WaitForSeconds(2f);
-                if (enemy.HitPoint < 200)
+                if (enemy.HitPoint <= 200)
                 {
                     yield break;
                 }
@@ -90,7 +90,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     yield return new WaitForSeconds(0.5f);
                 }
                 yield return new WaitForSeconds(2f);
-                if (enemy.HitPoint < 100)
+                if (enemy.HitPoint <= 100)
                 {
                     yield break;
                 }
@@ -112,7 +112,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     yield return new WaitForSeconds(0.1f);
                 }
                 yield return new WaitForSeconds(1f);
-                if (enemy.HitPoint < 80)
+                if (enemy.HitPoint <= 80)
                 {
                     yield break;
                 }

@@ -83,7 +83,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     yield return new WaitForSeconds(0.3f);
                 }
                 yield return new WaitForSeconds(0.5f);
-                if (enemy.HitPoint < 300)
+                if (enemy.HitPoint <= 300)
                 {
                     yield break;
                 }
@@ -109,7 +109,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     yield return new WaitForSeconds(0.1f);
                 }
                 // wave2 has no pause after its final burst, so the next cycle starts at once.
-                if (enemy.HitPoint < 200)
+                if (enemy.HitPoint <= 200)
                 {
                     yield break;
                 }
@@ -138,7 +138,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     _enemyBulletFactory.N_Way(1, 80, 2 * Mathf.PI / 6, 2, transform.position);
                     yield return new WaitForSeconds(0.2f);
                 }
-                if (enemy.HitPoint < 100)
+                if (enemy.HitPoint <= 100)
                 {
                     yield break;
                 }
@@ -169,7 +169,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     yield return new WaitForSeconds(0.1f);
                 }
                 yield return new WaitForSeconds(1f);
-                if (enemy.HitPoint < 80)
+                if (enemy.HitPoint <= 80)
                 {
                     yield break;
                 }

@@ -104,7 +104,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
 
                 // Health is checked only at the end of a full cycle, so the band change can lag by
                 // one complete pass.
-                if (enemy.HitPoint < 400)
+                if (enemy.HitPoint <= 400)
                 {
                     break;
                 }
@@ -139,7 +139,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     yield return new WaitForSeconds(0.1f);
                 }
 
-                if (enemy.HitPoint < 300)
+                if (enemy.HitPoint <= 300)
                 {
                     break;
                 }
@@ -168,9 +168,8 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     yield return new WaitForSeconds(0.1f);
                 }
                 
-                // Strict less-than, so a boss at exactly 200 keeps repeating this wave until more
-                // damage lands.
-                if (enemy.HitPoint < 200)
+                // A boss at exactly 200 leaves this wave, as the band checks put 200 in wave4.
+                if (enemy.HitPoint <= 200)
                 {
                     break;
                 }
@@ -211,7 +210,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
 
                 yield return new WaitForSeconds(1.0f);
 
-                if (enemy.HitPoint < 80)
+                if (enemy.HitPoint <= 80)
                 {
                     break;
                 }           

@@ -97,7 +97,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                 
 
                 // Checked once per cycle, and a cycle here lasts roughly 3.7 s of waits.
-                if (enemy.HitPoint < 500)
+                if (enemy.HitPoint <= 500)
                 {
                     break;
                 }
@@ -144,7 +144,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     yield return new WaitForSeconds(0.3f);
                 }
 
-                if (enemy.HitPoint < 400)
+                if (enemy.HitPoint <= 400)
                 {
                     break;
                 }
@@ -188,7 +188,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
                     yield return new WaitForSeconds(0.3f);
                 }
 
-                if (enemy.HitPoint < 300)
+                if (enemy.HitPoint <= 300)
                 {
                     break;
                 }
@@ -228,7 +228,7 @@ namespace STGandDragons.Script.MainGame.EnemysSprite.ShotPattern
 
                 yield return new WaitForSeconds(1.0f);
 
-                if (enemy.HitPoint < 200)
+                if (enemy.HitPoint <= 200)
                 {
                     break;
                 }
